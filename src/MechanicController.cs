@@ -201,6 +201,7 @@ public class MechanicController : MonoBehaviour {
 	{
 		// Tools are numbered from 1: tool 1 shows playerTools[0] after 0.7 s, and 0 would index -1
 		// and fail.
+		GameManager.Instance.currentTool = tools;
 		StartCoroutine(ToolDelay (tools - 1));
 	}
 
