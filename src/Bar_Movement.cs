@@ -1,10 +1,6 @@
 using UnityEngine;
 
 public class Bar_Movement : MonoBehaviour {
-	
-	public Bar_Movement() {
-		
-	}
 
     void Start()
     {
