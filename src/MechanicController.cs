@@ -197,12 +197,12 @@ public class MechanicController : MonoBehaviour {
 		StartCoroutine(ToggleButton(true,false));
 	}
 
-	public void SelectDelayedTool(int tools)
+	public void SelectDelayedTool(int tool)
 	{
 		// Tools are numbered from 1: tool 1 shows playerTools[0] after 0.7 s, and 0 would index -1
 		// and fail.
-		GameManager.Instance.currentTool = tools;
-		StartCoroutine(ToolDelay (tools - 1));
+		GameManager.Instance.currentTool = tool;
+		StartCoroutine(ToolDelay (tool - 1));
 	}
 
 	IEnumerator ToolDelay(int tool)
